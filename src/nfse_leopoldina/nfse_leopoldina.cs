@@ -85,6 +85,18 @@ namespace nfse_leopoldina {
         public ItemChoiceType2 ItemElementName;
     }
     
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://nfeleopoldina.portalfacil.com.br/homologacao/schema/nfse_v201.xsd", IncludeInSchema=false)]
+    public enum ItemChoiceType2 {
+        
+        DataRecebimento,
+        
+        ListaMensagemRetorno,
+        
+        NumeroLote,
+        
+        Protocolo,
+    }
+    
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://nfeleopoldina.portalfacil.com.br/homologacao/schema/nfse_v201.xsd")]
     [System.Xml.Serialization.XmlRootAttribute(Namespace="http://nfeleopoldina.portalfacil.com.br/homologacao/schema/nfse_v201.xsd", IsNullable=false)]
     public class EnviarLoteRpsSincronoEnvio {

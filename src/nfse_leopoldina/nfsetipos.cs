@@ -229,6 +229,14 @@ namespace nfse_leopoldina
         public ItemChoiceType ItemElementName;
     }
         
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace = "http://nfeleopoldina.portalfacil.com.br/homologacao/schema/nfse_v201.xsd", IncludeInSchema = false)]
+    public enum ItemChoiceType {
+        
+        Cnpj,
+        
+        Cpf,
+    }
+    
     [System.Xml.Serialization.XmlTypeAttribute(Namespace = "http://nfeleopoldina.portalfacil.com.br/homologacao/schema/nfse_v201.xsd")]
     public class tcEndereco {
         
@@ -273,6 +281,15 @@ namespace nfse_leopoldina
         public int CodigoMunicipio;
         
         public string Uf;
+    }
+    
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace = "http://nfeleopoldina.portalfacil.com.br/homologacao/schema/nfse_v201.xsd")]
+    public class tcDeclaracaoPrestacaoServico {
+        
+        public tcInfDeclaracaoPrestacaoServico InfDeclaracaoPrestacaoServico;
+        
+        [System.Xml.Serialization.XmlElementAttribute(Namespace="http://www.w3.org/2000/09/xmldsig#")]
+        public SignatureType Signature;
     }
     
     [System.Xml.Serialization.XmlTypeAttribute(Namespace = "http://nfeleopoldina.portalfacil.com.br/homologacao/schema/nfse_v201.xsd")]
@@ -495,6 +512,11 @@ namespace nfse_leopoldina
     }
     
     [System.Xml.Serialization.XmlTypeAttribute(Namespace = "http://www.w3.org/2000/09/xmldsig#")]
+    [System.Xml.Serialization.XmlRootAttribute("Signature", Namespace = "http://www.w3.org/2000/09/xmldsig#", IsNullable = false)]
+    public class SignatureType {
+    }
+    
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace = "http://www.w3.org/2000/09/xmldsig#")]
     [System.Xml.Serialization.XmlRootAttribute("DSAKeyValue", Namespace = "http://www.w3.org/2000/09/xmldsig#", IsNullable = false)]
     public class DSAKeyValueType {
         
@@ -544,6 +566,15 @@ namespace nfse_leopoldina
         
         [System.Xml.Serialization.XmlAttributeAttribute()]
         public string Id;
+    }
+    
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace = "http://nfeleopoldina.portalfacil.com.br/homologacao/schema/nfse_v201.xsd")]
+    public class tcPedidoCancelamento {
+        
+        public tcInfPedidoCancelamento InfPedidoCancelamento;
+        
+        [System.Xml.Serialization.XmlElementAttribute(Namespace="http://www.w3.org/2000/09/xmldsig#")]
+        public SignatureType Signature;
     }
     
     [System.Xml.Serialization.XmlTypeAttribute(Namespace = "http://nfeleopoldina.portalfacil.com.br/homologacao/schema/nfse_v201.xsd")]
