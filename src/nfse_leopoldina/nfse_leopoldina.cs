@@ -131,8 +131,8 @@ namespace nfse_leopoldina {
         /// element name follows the runtime type of Item. Storing any other type makes
         /// serialization throw. A null Item writes none of the three elements.
         /// </summary>
-        [System.Xml.Serialization.XmlElementAttribute("ListaMensagemRetornoLote", typeof(tcMensagemRetornoLote[]))]
-        [System.Xml.Serialization.XmlElementAttribute("ListaMensagemRetorno", typeof(tcMensagemRetorno[]))]
+        [System.Xml.Serialization.XmlElementAttribute("ListaMensagemRetornoLote", typeof(ListaMensagemRetornoLote))]
+        [System.Xml.Serialization.XmlElementAttribute("ListaMensagemRetorno", typeof(ListaMensagemRetorno))]
         [System.Xml.Serialization.XmlElementAttribute("ListaNfse", typeof(EnviarLoteRpsSincronoRespostaListaNfse))]
         public object Item;
     }

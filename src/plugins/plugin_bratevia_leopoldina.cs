@@ -450,8 +450,7 @@ namespace plugins
                 resposta = "<ConsultarNfseRpsResposta xmlns=\"http://www.abrasf.org.br/nfse.xsd\"><ListaMensagemRetorno><MensagemRetorno><Codigo>E99</Codigo><Mensagem>Erro de exceção no plugin_ginfes</Mensagem><Correcao>" + e.Message + "</Correcao></MensagemRetorno></ListaMensagemRetorno></ConsultarNfseRpsResposta>"; 
             }
 
-            // This logs the local variable after the message rebuild, not the converted resposta.
-            Log.WriteLine("RESPOSTA convertida\r\n" + respostaWS);
+            Log.WriteLine("RESPOSTA convertida\r\n" + resposta);
         }
         
         /// <summary>
@@ -627,7 +626,7 @@ namespace plugins
             // converted text.
             resposta = ConverteCancelarNfseRespostaOrig(respostaWS, envio);
             
-            Log.WriteLine("RESPOSTA convertida\r\n" + respostaWS);
+            Log.WriteLine("RESPOSTA convertida\r\n" + resposta);
         }
         
         /// <summary>
@@ -778,11 +777,11 @@ namespace plugins
                         dest_Tomador.IdentificacaoTomador.CpfCnpj.ItemElementName = orig_Tomador.IdentificacaoTomador.CpfCnpj.ItemElementName == nfsetipos.ItemChoiceType.Cnpj ? ItemChoiceType.Cnpj : ItemChoiceType.Cpf;
                         dest_Tomador.IdentificacaoTomador.CpfCnpj.Item = orig_Tomador.IdentificacaoTomador.CpfCnpj.Item;
                     }
-                    // The borrower's municipal registration is sent only when the borrower's city
-                    // differs from the provider's city. This reads Tomador.Endereco before the
+                    // The borrower's municipal registration is sent only when the borrower is in the
+                    // provider's city. This reads Tomador.Endereco before the
                     // null check further down, so a borrower with identification but no address
                     // throws here.
-                    if (orig_Tomador.Endereco.CodigoMunicipio != orig.ComplementoLote.DadosPrestador.Endereco.CodigoMunicipio)
+                    if (orig_Tomador.Endereco.CodigoMunicipio == orig.ComplementoLote.DadosPrestador.Endereco.CodigoMunicipio)
                     {
                         dest_Tomador.IdentificacaoTomador.InscricaoMunicipal = orig_Tomador.IdentificacaoTomador.InscricaoMunicipal;
                     }
@@ -866,7 +865,6 @@ namespace plugins
                 nfse_leopoldina.tcInfNfse nfseOrig = listaNfse.CompNfse.Nfse.InfNfse;
                 nfsetipos.tcInfNfse nfseDest = tc[0].Nfse.InfNfse;
 
-                // ConverteNfse has an empty body, so the resulting InfNfse stays blank.
                 ConverteNfse(nfseOrig, nfseDest);
                 ((nfsetipos.ConsultarLoteRpsRespostaListaNfse)dest.Item).CompNfse = tc;
             }
@@ -1107,6 +1105,28 @@ namespace plugins
 
         private void ConverteNfse(nfse_leopoldina.tcInfNfse nfseOrig, nfsetipos.tcInfNfse nfseDest)
         {
+            nfseDest.Numero = nfseOrig.Numero;
+            nfseDest.CodigoVerificacao = nfseOrig.CodigoVerificacao;
+            nfseDest.DataEmissao = nfseOrig.DataEmissao;
+            nfseDest.NfseSubstituida = nfseOrig.NfseSubstituida;
+
+            nfseDest.DeclaracaoPrestacaoServico = new nfsetipos.tcDeclaracaoPrestacaoServico();
+            nfseDest.DeclaracaoPrestacaoServico.InfDeclaracaoPrestacaoServico = new nfsetipos.tcInfDeclaracaoPrestacaoServico();
+
+            tcInfDeclaracaoPrestacaoServico origInf = nfseOrig.DeclaracaoPrestacaoServico.InfDeclaracaoPrestacaoServico;
+            nfsetipos.tcInfDeclaracaoPrestacaoServico destInf = nfseDest.DeclaracaoPrestacaoServico.InfDeclaracaoPrestacaoServico;
+
+            destInf.Rps = new nfsetipos.tcInfRps();
+            destInf.Rps.IdentificacaoRps = new nfsetipos.tcIdentificacaoRps();
+            destInf.Rps.IdentificacaoRps.Numero = origInf.Rps.IdentificacaoRps.Numero;
+            destInf.Rps.IdentificacaoRps.Serie = origInf.Rps.IdentificacaoRps.Serie;
+            destInf.Rps.IdentificacaoRps.Tipo = origInf.Rps.IdentificacaoRps.Tipo;
+            destInf.Rps.DataEmissao = origInf.Rps.DataEmissao;
+            destInf.Rps.Status = origInf.Rps.Status;
+
+            destInf.Competencia = origInf.Competencia;
+            destInf.OptanteSimplesNacional = origInf.OptanteSimplesNacional;
+            destInf.IncentivoFiscal = origInf.IncentivoFiscal;
         }
 
         /// <summary>
@@ -1407,10 +1427,9 @@ namespace plugins
             string dataHora = DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ss");
             String numNota = "";
 
-            // The condition here is inverted relative to MontaCompNfse: the number is normalised
-            // only when the parameter is "s", whereas MontaCompNfse normalises when it is not "s".
-            // Changing one does not change the other.
-            if (CarregaParamNumeroNotaPrefeitura(cnpj))
+            // As in MontaCompNfse, the city's number is kept when the parameter is "s" and
+            // normalised otherwise.
+            if (!CarregaParamNumeroNotaPrefeitura(cnpj))
             {
                 numNota = retornaNumeroNfse(numNfse);
             }

@@ -461,6 +461,18 @@ namespace nfsetipos {
     
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.abrasf.org.br/nfse.xsd")]
     public class tcInfNfse {
+        
+        [System.Xml.Serialization.XmlElementAttribute(DataType="nonNegativeInteger")]
+        public string Numero;
+        
+        public string CodigoVerificacao;
+        
+        public System.DateTime DataEmissao;
+        
+        [System.Xml.Serialization.XmlElementAttribute(DataType="nonNegativeInteger")]
+        public string NfseSubstituida;
+        
+        public tcDeclaracaoPrestacaoServico DeclaracaoPrestacaoServico;
     }
     
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.abrasf.org.br/nfse.xsd")]
