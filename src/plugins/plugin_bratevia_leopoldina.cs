@@ -673,6 +673,7 @@ namespace plugins
                 tcDadosServico dest_Servico = destInf.Servico;
                 nfsetipos.tcDadosServico orig_Servico = origInf.Servico;
 
+                destInf.Id = origInf.Id;
                 dest_Rps.Id = orig_Rps.Id;
 
                 dest_Rps.IdentificacaoRps = new tcIdentificacaoRps();
