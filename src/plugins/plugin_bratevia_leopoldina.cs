@@ -166,7 +166,7 @@ namespace plugins
                     {
                         // Codigo, Mensagem and Correcao are read by position. A MensagemRetorno
                         // with fewer than three children throws, and the whole reply becomes E99.
-                        respostaWS += "<MensagemRetorno><Codigo>" + node.ChildNodes.Item(0).InnerText + "</Codigo><Mensagem>" + node.ChildNodes.Item(1).InnerText + "</Mensagem><Correcao>" + node.ChildNodes.Item(2).InnerText + "</Correcao></MensagemRetorno>";
+                        respostaWS += "<MensagemRetorno><Codigo>" + System.Security.SecurityElement.Escape(node.ChildNodes.Item(0).InnerText) + "</Codigo><Mensagem>" + System.Security.SecurityElement.Escape(node.ChildNodes.Item(1).InnerText) + "</Mensagem><Correcao>" + System.Security.SecurityElement.Escape(node.ChildNodes.Item(2).InnerText) + "</Correcao></MensagemRetorno>";
                     }
 
                     resposta = "<?xml version=\"1.0\" encoding=\"UTF-8\"?>" +
@@ -434,9 +434,9 @@ namespace plugins
 
                     foreach (XmlNode node in xNLMsgRet)
                     {
-                        string codigo = node.ChildNodes.Item(0) != null ? node.ChildNodes.Item(0).InnerText : "";
-                        string mensagem = node.ChildNodes.Item(1) != null ? node.ChildNodes.Item(1).InnerText : "";
-                        string correcao = node.ChildNodes.Item(2) != null ? node.ChildNodes.Item(2).InnerText : "";
+                        string codigo = node.ChildNodes.Item(0) != null ? System.Security.SecurityElement.Escape(node.ChildNodes.Item(0).InnerText) : "";
+                        string mensagem = node.ChildNodes.Item(1) != null ? System.Security.SecurityElement.Escape(node.ChildNodes.Item(1).InnerText) : "";
+                        string correcao = node.ChildNodes.Item(2) != null ? System.Security.SecurityElement.Escape(node.ChildNodes.Item(2).InnerText) : "";
                         respostaWS += "<MensagemRetorno><Codigo>" + codigo + "</Codigo><Mensagem>" + mensagem + "</Mensagem><Correcao>" + correcao + "</Correcao></MensagemRetorno>";
                     }
 
@@ -532,9 +532,9 @@ namespace plugins
 
                     foreach (XmlNode node in xNLMsgRet)
                     {
-                        string codigo = node.ChildNodes.Item(0) != null ? node.ChildNodes.Item(0).InnerText : "";
-                        string mensagem = node.ChildNodes.Item(1) != null ? node.ChildNodes.Item(1).InnerText : "";
-                        string correcao = node.ChildNodes.Item(2) != null ? node.ChildNodes.Item(2).InnerText : "";
+                        string codigo = node.ChildNodes.Item(0) != null ? System.Security.SecurityElement.Escape(node.ChildNodes.Item(0).InnerText) : "";
+                        string mensagem = node.ChildNodes.Item(1) != null ? System.Security.SecurityElement.Escape(node.ChildNodes.Item(1).InnerText) : "";
+                        string correcao = node.ChildNodes.Item(2) != null ? System.Security.SecurityElement.Escape(node.ChildNodes.Item(2).InnerText) : "";
 
                         // When Mensagem is blank, the city's Codigo is moved into Mensagem and
                         // Codigo becomes E99. Correcao is written only when it is non-blank.
@@ -1229,7 +1229,7 @@ namespace plugins
                         // Reads Codigo and Mensagem by child position and always writes Correcao
                         // empty. A MensagemRetorno with fewer than two children throws into the
                         // catch.
-                        btMen += "<MensagemRetorno><Codigo>" + node.ChildNodes.Item(0).InnerText + "</Codigo><Mensagem>" + node.ChildNodes.Item(1).InnerText + "</Mensagem><Correcao></Correcao></MensagemRetorno>";
+                        btMen += "<MensagemRetorno><Codigo>" + System.Security.SecurityElement.Escape(node.ChildNodes.Item(0).InnerText) + "</Codigo><Mensagem>" + System.Security.SecurityElement.Escape(node.ChildNodes.Item(1).InnerText) + "</Mensagem><Correcao></Correcao></MensagemRetorno>";
                     }
 
                     resposta = "<ConsultarLoteRpsResposta xmlns=\"http://www.abrasf.org.br/nfse.xsd\"><Situacao>" + st_situ + "</Situacao><ListaMensagemRetorno>" + btMen + "</ListaMensagemRetorno></ConsultarLoteRpsResposta>";
@@ -1347,7 +1347,7 @@ namespace plugins
                     string bt = "";
                     foreach (XmlNode node in xNLMsgRet)
                     {
-                        bt += "<MensagemRetorno><Codigo>" + node.ChildNodes.Item(0).InnerText + "</Codigo><Mensagem>" + node.ChildNodes.Item(1).InnerText + "</Mensagem><Correcao></Correcao></MensagemRetorno>";
+                        bt += "<MensagemRetorno><Codigo>" + System.Security.SecurityElement.Escape(node.ChildNodes.Item(0).InnerText) + "</Codigo><Mensagem>" + System.Security.SecurityElement.Escape(node.ChildNodes.Item(1).InnerText) + "</Mensagem><Correcao></Correcao></MensagemRetorno>";
                     }
 
                     respostaWS_1 = "<ConsultarNfseFaixaResposta xmlns=\"http://www.abrasf.org.br/nfse.xsd\"><ListaMensagemRetorno>" + bt + "</ListaMensagemRetorno></ConsultarNfseFaixaResposta>";
@@ -1401,9 +1401,9 @@ namespace plugins
                     respPref = "";
                     foreach (XmlNode node in xNLMsgRet)
                     {
-                        string codigo = node.ChildNodes.Item(0) != null ? node.ChildNodes.Item(0).InnerText : "";
-                        string mensagem = node.ChildNodes.Item(1) != null ? node.ChildNodes.Item(1).InnerText : "";
-                        string correcao = node.ChildNodes.Item(2) != null ? node.ChildNodes.Item(2).InnerText : "";
+                        string codigo = node.ChildNodes.Item(0) != null ? System.Security.SecurityElement.Escape(node.ChildNodes.Item(0).InnerText) : "";
+                        string mensagem = node.ChildNodes.Item(1) != null ? System.Security.SecurityElement.Escape(node.ChildNodes.Item(1).InnerText) : "";
+                        string correcao = node.ChildNodes.Item(2) != null ? System.Security.SecurityElement.Escape(node.ChildNodes.Item(2).InnerText) : "";
 
                         respPref += "<MensagemRetorno><Codigo>" + codigo + "</Codigo><Mensagem>" + mensagem + "</Mensagem><Correcao>" + correcao + "</Correcao></MensagemRetorno>";
                     }
