@@ -135,8 +135,6 @@ namespace plugins
             XmlNodeList xNLProtocolo = null;
             XmlNodeList xNLData = null;
             XmlNodeList xNLMsgRet = null;
-            XmlNodeList xNLCodigo = null;
-            XmlNodeList xNLMensagem = null;
 
             try
             {
@@ -148,8 +146,6 @@ namespace plugins
                 xNLData = doc.GetElementsByTagName("DataRecebimento", "*");
 
                 xNLMsgRet = doc.GetElementsByTagName("MensagemRetorno", "*");
-                xNLCodigo = doc.GetElementsByTagName("Codigo", "*");
-                xNLMensagem = doc.GetElementsByTagName("Mensagem", "*");
 
                 //Remonta a resposta para que ela facil
                 if (xNLProtocolo != null && xNLProtocolo.Count > 0)
@@ -621,9 +617,6 @@ namespace plugins
             }
             Log.WriteLine("RESPOSTA\r\n" + respostaWS);
 
-            resposta = respostaWS;
-            // The raw reply assigned just above is overwritten; resposta always holds the
-            // converted text.
             resposta = ConverteCancelarNfseRespostaOrig(respostaWS, envio);
             
             Log.WriteLine("RESPOSTA convertida\r\n" + resposta);
@@ -1190,8 +1183,6 @@ namespace plugins
                 XmlDocument doc = new XmlDocument();
                 doc.XmlResolver = null;
                 XmlNodeList xNLNumero = null;
-                XmlNodeList xNdMsgRet = null;
-                XmlNodeList xNdMensagem = null;
 
                 try
                 {
@@ -1206,10 +1197,6 @@ namespace plugins
                 }
 
                 xNLNumero = doc.GetElementsByTagName("Numero", "*");
-                // These two lists are never used below; only the Numero list and the one fetched
-                // inside the else branch decide the outcome.
-                xNdMsgRet = doc.GetElementsByTagName("ListaMensagemRetorno", "*");
-                xNdMensagem = doc.GetElementsByTagName("MensagemRetorno", "*");
 
                 //Remonta a resposta para que ela facil
                 if (xNLNumero != null && xNLNumero.Count > 0)
