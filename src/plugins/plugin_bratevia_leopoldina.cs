@@ -1151,7 +1151,7 @@ namespace plugins
             request.ContentType = "text/xml; charset=utf-8";
             // The operation name is appended verbatim to the action, so it must match the
             // service's operation name exactly.
-            string action = "urn:uWebServiceIssDigitalIntf-IuWebServiceIssDigital#" + operacao + "";
+            string action = "urn:uWebServiceIssDigitalIntf-IuWebServiceIssDigital#" + operacao;
             request.Headers.Add("SOAPAction", action);
             UTF8Encoding encoding = new UTF8Encoding();
             Byte[] bytes = encoding.GetBytes(soap);
@@ -1208,18 +1208,17 @@ namespace plugins
                 else
                 {
                     XmlNodeList xNLMsgRet = doc.GetElementsByTagName("MensagemRetorno", "*");
-                    string btMen = "";
-                    string st_situ = "3";
+                    string mensagens = "";
 
                     foreach (XmlNode node in xNLMsgRet)
                     {
                         // Reads Codigo and Mensagem by child position and always writes Correcao
                         // empty. A MensagemRetorno with fewer than two children throws into the
                         // catch.
-                        btMen += "<MensagemRetorno><Codigo>" + System.Security.SecurityElement.Escape(node.ChildNodes.Item(0).InnerText) + "</Codigo><Mensagem>" + System.Security.SecurityElement.Escape(node.ChildNodes.Item(1).InnerText) + "</Mensagem><Correcao></Correcao></MensagemRetorno>";
+                        mensagens += "<MensagemRetorno><Codigo>" + System.Security.SecurityElement.Escape(node.ChildNodes.Item(0).InnerText) + "</Codigo><Mensagem>" + System.Security.SecurityElement.Escape(node.ChildNodes.Item(1).InnerText) + "</Mensagem><Correcao></Correcao></MensagemRetorno>";
                     }
 
-                    resposta = "<ConsultarLoteRpsResposta xmlns=\"http://www.abrasf.org.br/nfse.xsd\"><Situacao>" + st_situ + "</Situacao><ListaMensagemRetorno>" + btMen + "</ListaMensagemRetorno></ConsultarLoteRpsResposta>";
+                    resposta = "<ConsultarLoteRpsResposta xmlns=\"http://www.abrasf.org.br/nfse.xsd\"><Situacao>3</Situacao><ListaMensagemRetorno>" + mensagens + "</ListaMensagemRetorno></ConsultarLoteRpsResposta>";
                 }
             }
             catch (Exception e)
@@ -1303,7 +1302,7 @@ namespace plugins
         /// </summary>
         public string ConverteConsultarNfseFaixaRespostaOrig(string respostaWS, nfsetipos.BeltaroConsultarNfseEnvio envio)
         {
-            String respostaWS_1 = "";
+            string resposta = "";
             try
             {
                 XmlDocument doc = new XmlDocument();
@@ -1325,28 +1324,28 @@ namespace plugins
                 //Remonta a resposta para que ela facil
                 if (xNLNumero != null && xNLNumero.Count > 0)
                 {
-                    respostaWS_1 = "<?xml version=\"1.0\" encoding=\"UTF-8\"?><ConsultarNfseFaixaResposta xmlns=\"http://www.abrasf.org.br/nfse.xsd\">" +
+                    resposta = "<?xml version=\"1.0\" encoding=\"UTF-8\"?><ConsultarNfseFaixaResposta xmlns=\"http://www.abrasf.org.br/nfse.xsd\">" +
                             MontaCompNfse(respostaWS, envio.ConsultarNfseFaixaEnvio.Prestador.CpfCnpj.Item) + "</ConsultarNfseFaixaResposta>";
                 }
                 else
                 {
                     XmlNodeList xNLMsgRet = doc.GetElementsByTagName("MensagemRetorno", "*");
-                    string bt = "";
+                    string mensagens = "";
                     foreach (XmlNode node in xNLMsgRet)
                     {
-                        bt += "<MensagemRetorno><Codigo>" + System.Security.SecurityElement.Escape(node.ChildNodes.Item(0).InnerText) + "</Codigo><Mensagem>" + System.Security.SecurityElement.Escape(node.ChildNodes.Item(1).InnerText) + "</Mensagem><Correcao></Correcao></MensagemRetorno>";
+                        mensagens += "<MensagemRetorno><Codigo>" + System.Security.SecurityElement.Escape(node.ChildNodes.Item(0).InnerText) + "</Codigo><Mensagem>" + System.Security.SecurityElement.Escape(node.ChildNodes.Item(1).InnerText) + "</Mensagem><Correcao></Correcao></MensagemRetorno>";
                     }
 
-                    respostaWS_1 = "<ConsultarNfseFaixaResposta xmlns=\"http://www.abrasf.org.br/nfse.xsd\"><ListaMensagemRetorno>" + bt + "</ListaMensagemRetorno></ConsultarNfseFaixaResposta>";
+                    resposta = "<ConsultarNfseFaixaResposta xmlns=\"http://www.abrasf.org.br/nfse.xsd\"><ListaMensagemRetorno>" + mensagens + "</ListaMensagemRetorno></ConsultarNfseFaixaResposta>";
                 }
             }
             catch (Exception ex)
             {
                 Log.WriteLine("Nota com erro 2: catch");
-                respostaWS_1 = "<ConsultarNfseFaixaResposta xmlns=\"http://www.abrasf.org.br/nfse.xsd\"><ListaMensagemRetorno><MensagemRetorno><Codigo>E99</Codigo><Mensagem>Erro de exceção no plugin_leopoldina_cabofrio</Mensagem><Correcao>" + ex.Message + "</Correcao></MensagemRetorno></ListaMensagemRetorno></ConsultarNfseFaixaResposta>";
+                resposta = "<ConsultarNfseFaixaResposta xmlns=\"http://www.abrasf.org.br/nfse.xsd\"><ListaMensagemRetorno><MensagemRetorno><Codigo>E99</Codigo><Mensagem>Erro de exceção no plugin_leopoldina_cabofrio</Mensagem><Correcao>" + ex.Message + "</Correcao></MensagemRetorno></ListaMensagemRetorno></ConsultarNfseFaixaResposta>";
             }
 
-            return respostaWS_1;
+            return resposta;
         }
 
         /// <summary>
@@ -1467,7 +1466,7 @@ namespace plugins
                         while (xNodeCnpj != null);
                 }
             }
-            return (retorno.Equals("s") ? true : false);
+            return retorno.Equals("s");
         }
 
         /// <summary>
