@@ -513,10 +513,10 @@ namespace plugins
                 doc.XmlResolver = null;
                 doc.LoadXml(respostaWS);
 
-                XmlNodeList xNLCompNfse = doc.GetElementsByTagName("ListaNfse", "*");
+                XmlNodeList xNLListaNfse = doc.GetElementsByTagName("ListaNfse", "*");
 
                 //Remonta a resposta para que ela facil
-                if (xNLCompNfse != null && xNLCompNfse.Count > 0)
+                if (xNLListaNfse != null && xNLListaNfse.Count > 0)
                 {
                     resposta = "<?xml version=\"1.0\" encoding=\"UTF-8\"?><ConsultarNfseFaixaResposta xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\" xmlns=\"http://www.abrasf.org.br/nfse.xsd\"><ListaNfse>" +
                                MontaCompNfse(respostaWS, envio.ConsultarNfseFaixaEnvio.Prestador.CpfCnpj.Item) + "</ListaNfse></ConsultarNfseFaixaResposta>";
